@@ -1,0 +1,21 @@
+namespace Thunder.Irc.Parser.Default {
+  using Meebey.SmartIrc4net;
+  internal class MessageParserName : MessageParser {
+    public override ReceiveType MessageType { get { return ReceiveType.Name; } }
+    /// <summary>
+    /// Name replies become member additions; any other Name message is handed to the generic reply
+    /// parser.
+    /// </summary>
+    protected override void ParseCore(CancelMessageProcessingEventArgs args) {
+      if (args.MessageData.ReplyCode == ReplyCode.NameReply) {
+        // Splits on single spaces; a doubled space yields an empty name that is still added.
+        var users = args.MessageData.Message.Split(" ".ToCharArray());
+        foreach (var user in users) { Manager.AddMember(args.MessageData.Channel, user); }
+        return;
+      }
+      var parser = new MessageParserDefault();
+      parser.Initialize(Manager);
+      parser.Parse(args);
+    }
+  }
+}

@@ -1,0 +1,11 @@
+namespace Thunder.Irc.Parser.Default {
+  using System.Globalization;
+  using Meebey.SmartIrc4net;
+  internal class MessageParserQueryMessage : MessageParser {
+    public override ReceiveType MessageType { get { return ReceiveType.QueryMessage; } }
+    protected override void ParseCore(CancelMessageProcessingEventArgs args) {
+      // Private messages are shown under our own nickname as the channel key.
+      Manager.WriteText(Manager.IrcClient.Nickname, args.MessageData, string.Format(CultureInfo.CurrentCulture, "{0}", args.MessageData.Message));
+    }
+  }
+}
