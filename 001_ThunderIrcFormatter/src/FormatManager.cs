@@ -133,7 +133,7 @@ namespace Thunder.Irc.Formatter
                 return;
             }
             var curr = Environment.CurrentDirectory;
-            var path = curr + @"\Formatters";
+            var path = Path.Combine(curr, "Formatters");
             // Only the top folder is searched, not subfolders.
             var files = Directory.GetFiles(path, "*.dll");
 

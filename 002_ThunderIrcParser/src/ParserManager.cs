@@ -90,7 +90,7 @@ namespace Thunder.Irc.Parser {
       // The existence check uses a relative path, while the search below uses the current
       // directory; both resolve against the process working directory.
       if (!Directory.Exists("Parsers")) { return; }
-      var targetDir = Environment.CurrentDirectory + "\\Parsers";
+      var targetDir = Path.Combine(Environment.CurrentDirectory, "Parsers");
       var files = Directory.GetFiles(targetDir, "*.dll");
       foreach (var file in files) {
         Assembly assembly;
