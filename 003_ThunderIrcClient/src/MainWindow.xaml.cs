@@ -85,6 +85,7 @@ namespace Thunder.IrcClient
 			this.parserManager = new ParserManager(this.client);
 			this.formatManager = new FormatManager(this.client);
 			Application.Current.DispatcherUnhandledException += this.Application_DispatcherUnhandledException;
+			InitializeComponent();
 		}
 
 		/// <summary>
@@ -524,10 +525,7 @@ namespace Thunder.IrcClient
 			message = message.Replace("\x02", "");
 			message = message.Replace("\x03", "");
 
-			// html encode the content string
-			message = message.Replace("&", "&amp;");
-			message = message.Replace("<", "&lt;");
-			message = message.Replace(">", "&gt;");
+			MessageInfo messageInfo = this.FormatMessage(data, message);
 
 			if (match.Success)
 			{
@@ -538,12 +536,13 @@ namespace Thunder.IrcClient
 					nick = nick.Replace(">", "&gt;");
 				}
 
+				// the escaped nick where the formatter put it, at the start of the text
+				Regex sender = new Regex(@"^((?:<[^>]*>)*(?:&lt;)?)" + Regex.Escape(nick ?? string.Empty));
+
 				nick = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#FF0000FF\"><Underline>{0}</Underline></Span>", nick);
 
-				data = new IrcMessageData(data.Irc, data.From, nick, data.Ident, data.Host, data.Channel, data.Message, data.RawMessage, data.Type, data.ReplyCode);
+				messageInfo.Message = sender.Replace(messageInfo.Message, "$1" + nick, 1);
 			}
-
-			MessageInfo messageInfo = this.FormatMessage(data, message);
 
 			const string MessageText = @"<Section xmlns=""http://schemas.microsoft.com/winfx/2006/xaml/presentation"" 
                                                     xml:space=""preserve"" 
