@@ -282,7 +282,11 @@ namespace Thunder.IrcClient
 			}
 			catch (CouldNotConnectException ex)
 			{
-				MessageBox.Show(this, ex.Message, Localized.DialogCouldNotConnect);
+				Dispatcher.Invoke(new MethodInvoker(() =>
+				{
+					MessageBox.Show(this, ex.Message, Localized.DialogCouldNotConnect);
+					this.UpdateUIState(ConnectionState.Disconnected);
+				}));
 				return;
 			}
 
@@ -516,7 +520,7 @@ namespace Thunder.IrcClient
 
 			string nick = data.Nick;
 
-			Regex regex = new Regex(string.Format(CultureInfo.InvariantCulture, @"(?i)[@+]?(\b{0}\b)", this.client.Nickname));
+			Regex regex = new Regex(string.Format(CultureInfo.InvariantCulture, @"(?i)[@+]?(\b{0}\b)", Regex.Escape(this.client.Nickname ?? string.Empty)));
 
 			Match match = regex.Match(message);
 

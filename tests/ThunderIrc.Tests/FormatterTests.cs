@@ -21,6 +21,7 @@ namespace ThunderIrc.Tests
         [InlineData(":b&b!b@h PRIVMSG #c :a<b & Me!", "&lt;b&amp;b&gt; a&lt;b &amp; <Bold>Me</Bold>!", "Chat.png")]
         [InlineData(":bob!b@h PRIVMSG #c :\u0001ACTION waves at @me\x01", "<Span Foreground=\"#FFB200FF\">bob waves at <Bold>@me</Bold></Span>", "Action.png")]
         [InlineData(":bob!b@h PRIVMSG me :\x01TIME\x01", "<Span Foreground=\"#ff888888\">Unknown CTCP request: TIME</Span>", "")]
+        [InlineData(":bob!b@h PRIVMSG #c :see <http://x.test/?a=1&b=2> or www.y.test", "&lt;bob&gt; see &lt;<Hyperlink>http://x.test/?a=1&amp;b=2</Hyperlink>&gt; or <Hyperlink>www.y.test</Hyperlink>", "Chat.png")]
         [InlineData("ERROR :bad", "<Span Foreground=\"#FFFF0000\">&lt;#Error&gt; - bad</Span>", "")]
         [InlineData(":bob!b@h JOIN #c", "<Span Foreground=\"#FF00AA00\">bob has joined the channel</Span>", "Join.png")]
         [InlineData(":bob!b@h PART #c", "<Span Foreground=\"#FF00AA00\">bob has left the channel</Span>", "Part.png")]

@@ -44,11 +44,11 @@ namespace ThunderIrc.Tests
         }
 
         [Fact]
-        public void PrivateMessageGoesUnderOwnNickname()
+        public void PrivateMessageGoesUnderSendersNick()
         {
             using var session = new Session();
             session.Send(":bob!b@h PRIVMSG me :psst");
-            Assert.Equal(new[] { "text me|psst" }, session.Events);
+            Assert.Equal(new[] { "text bob|psst" }, session.Events);
         }
 
         [Theory]
@@ -72,7 +72,7 @@ namespace ThunderIrc.Tests
 
         [Theory]
         [InlineData(true, new[] { "member-  bob", "text |bob has quit", "member-  me", "closed #a", "closed #b" })]
-        [InlineData(false, new[] { "member-  bob", "member-  me" })]
+        [InlineData(false, new[] { "member-  bob", "member-  me", "closed #a", "closed #b" })]
         public void QuitLeavesEveryChannel(bool showJoinPart, string[] expected)
         {
             using var session = new Session(showJoinPart);
@@ -86,7 +86,7 @@ namespace ThunderIrc.Tests
         public void NamesReplyAddsEachMemberAndOtherNameRepliesAreStatus()
         {
             using var session = new Session();
-            session.Send(":srv 353 me = #c :@bob alice", ":srv 366 me #c :End of NAMES list");
+            session.Send(":srv 353 me = #c :@bob  alice ", ":srv 366 me #c :End of NAMES list");
             session.Parser.ParseMessage(new IrcMessageData(session.Client, "srv", "srv", null, null, "#c", "odd", "odd", ReceiveType.Name, ReplyCode.Null));
             Assert.Equal(new[] { "member+ #c @bob", "member+ #c alice", "text |odd" }, session.Events);
         }

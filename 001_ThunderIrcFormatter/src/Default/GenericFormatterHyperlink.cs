@@ -1,12 +1,22 @@
+using System.Text.RegularExpressions;
+
 namespace Thunder.Irc.Formatter.Default
 {
     /// <summary>
-    /// Loaded like every general formatter; leaves the message unchanged.
+    /// Turns each web address in the message into a Hyperlink element.
     /// </summary>
     internal class GenericFormatterHyperlink : GenericFormatter
     {
+        /// <summary>
+        /// The text is already escaped, so an address ends before whitespace, a tag or an escaped
+        /// bracket or quote; an escaped ampersand stays part of it.
+        /// </summary>
+        private static readonly Regex Address = new Regex(@"(?:https?://|www\.)(?:[^\s<&]|&amp;)+");
+
         protected override void FormatCore(MessageFormattingEventArgs args)
         {
+            // No NavigateUri attribute: a later formatter may add markup inside the address.
+            args.Message = Address.Replace(args.Message, "<Hyperlink>$0</Hyperlink>");
         }
     }
 

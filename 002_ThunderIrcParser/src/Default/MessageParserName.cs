@@ -8,8 +8,8 @@ namespace Thunder.Irc.Parser.Default {
     /// </summary>
     protected override void ParseCore(CancelMessageProcessingEventArgs args) {
       if (args.MessageData.ReplyCode == ReplyCode.NameReply) {
-        // Splits on single spaces; a doubled space yields an empty name that is still added.
-        var users = args.MessageData.Message.Split(" ".ToCharArray());
+        // Doubled or trailing spaces yield no empty names.
+        var users = args.MessageData.Message.Split(" ".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
         foreach (var user in users) { Manager.AddMember(args.MessageData.Channel, user); }
         return;
       }

@@ -4,8 +4,8 @@ namespace Thunder.Irc.Parser.Default {
   internal class MessageParserQueryMessage : MessageParser {
     public override ReceiveType MessageType { get { return ReceiveType.QueryMessage; } }
     protected override void ParseCore(CancelMessageProcessingEventArgs args) {
-      // Private messages are shown under our own nickname as the channel key.
-      Manager.WriteText(Manager.IrcClient.Nickname, args.MessageData, string.Format(CultureInfo.CurrentCulture, "{0}", args.MessageData.Message));
+      // Private messages are shown under the sender's nickname as the channel key, so a reply goes back to them.
+      Manager.WriteText(args.MessageData.Nick, args.MessageData, string.Format(CultureInfo.CurrentCulture, "{0}", args.MessageData.Message));
     }
   }
 }

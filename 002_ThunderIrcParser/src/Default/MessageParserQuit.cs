@@ -6,13 +6,10 @@ namespace Thunder.Irc.Parser.Default {
     protected override void ParseCore(CancelMessageProcessingEventArgs args) {
       // An empty channel asks listeners to drop the member from every channel.
       Manager.RemoveMember(string.Empty, args.MessageData.Nick);
-      // With join/part display off, neither our own channels are closed nor a quit notice is
-      // shown.
-      if (!Manager.ShowJoinPart) { return; }
       if (Manager.IrcClient.IsMe(args.MessageData.Nick)) {
         // Our own quit closes every channel the client still lists as joined.
         foreach (var channel in Manager.IrcClient.JoinedChannels) { Manager.CloseChannel(channel); }
-      } else { Manager.WriteText(args.MessageData.Channel, args.MessageData, string.Format(CultureInfo.CurrentCulture, Localized.ChannelQuit, args.MessageData.Nick)); }
+      } else if (Manager.ShowJoinPart) { Manager.WriteText(args.MessageData.Channel, args.MessageData, string.Format(CultureInfo.CurrentCulture, Localized.ChannelQuit, args.MessageData.Nick)); }
     }
   }
 }
