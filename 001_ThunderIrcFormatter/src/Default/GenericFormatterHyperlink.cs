@@ -7,16 +7,13 @@ namespace Thunder.Irc.Formatter.Default
     /// </summary>
     internal class GenericFormatterHyperlink : GenericFormatter
     {
-        /// <summary>
-        /// The text is already escaped, so an address ends before whitespace, a tag or an escaped
-        /// bracket or quote; an escaped ampersand stays part of it.
-        /// </summary>
-        private static readonly Regex Address = new Regex(@"(?:https?://|www\.)(?:[^\s<&]|&amp;)+");
-
         protected override void FormatCore(MessageFormattingEventArgs args)
         {
+            // The text is already escaped, so an address ends before whitespace, a tag or an
+            // escaped bracket or quote; an escaped ampersand stays part of it.
+            var pattern = new Regex(@"(?:https?://|www\.)(?:[^\s<&]|&amp;)+");
             // No NavigateUri attribute: a later formatter may add markup inside the address.
-            args.Message = Address.Replace(args.Message, "<Hyperlink>$0</Hyperlink>");
+            args.Message = pattern.Replace(args.Message, "<Hyperlink>$0</Hyperlink>");
         }
     }
 
