@@ -771,7 +771,21 @@ namespace Thunder.IrcClient
 						                            		Port = int.Parse(strArr[2])
 						                            	};
 
-						this.clientWorker.RunWorkerAsync(serverInfo);
+						if (this.clientWorker.IsBusy)
+						{
+							// the old connection's worker finishes after this handler returns; connect from its completion
+							RunWorkerCompletedEventHandler reconnect = null;
+							reconnect = (s, args) =>
+							{
+								this.clientWorker.RunWorkerCompleted -= reconnect;
+								this.clientWorker.RunWorkerAsync(serverInfo);
+							};
+							this.clientWorker.RunWorkerCompleted += reconnect;
+						}
+						else
+						{
+							this.clientWorker.RunWorkerAsync(serverInfo);
+						}
 
 						break;
 					}
