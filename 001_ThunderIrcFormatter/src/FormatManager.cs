@@ -143,12 +143,21 @@ namespace Thunder.Irc.Formatter
                 try
                 {
                     assembly = Assembly.LoadFile(file);
+                    LoadFormatters(assembly, customFormatters);
                 }
                 catch (BadImageFormatException)
                 {
                     continue;
                 }
-                LoadFormatters(assembly, customFormatters);
+                catch (FileLoadException)
+                {
+                    continue;
+                }
+                catch (ReflectionTypeLoadException)
+                {
+                    // A plug-in whose dependencies cannot be loaded is skipped like any other bad file.
+                    continue;
+                }
             }
         }
 

@@ -96,10 +96,15 @@ namespace Thunder.Irc.Parser {
         Assembly assembly;
         try {
           assembly = Assembly.LoadFile(file);
+          LoadParsers(assembly, customParsers);
         } catch (BadImageFormatException) {
           continue;
+        } catch (FileLoadException) {
+          continue;
+        } catch (ReflectionTypeLoadException) {
+          // A plug-in whose dependencies cannot be loaded is skipped like any other bad file.
+          continue;
         }
-        LoadParsers(assembly, customParsers);
       }
     }
     private void LoadDefaultParsers() { LoadParsers(Assembly.GetAssembly(GetType()), defaultParsers); }

@@ -32,5 +32,15 @@ namespace ThunderIrc.Tests
             Assert.Equal(markup, session.Format(out var image));
             Assert.Equal(icon.Length == 0 ? string.Empty : Images + icon, image);
         }
+
+        [Theory]
+        [InlineData("amp", ":bob!b@h PRIVMSG #c :a & amp", "&lt;bob&gt; a &amp; <Bold>amp</Bold>")]
+        [InlineData("Span", ":bob!b@h JOIN #c", "<Span Foreground=\"#FF00AA00\">bob has joined the channel</Span>")]
+        public void OwnNickIsNotBoldedInsideMarkup(string nick, string line, string markup)
+        {
+            using var session = new Session();
+            session.Send(":me!m@h NICK :" + nick, line);
+            Assert.Equal(markup, session.Format(out _));
+        }
     }
 }

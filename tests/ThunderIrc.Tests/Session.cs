@@ -34,6 +34,9 @@ namespace ThunderIrc.Tests
                 Environment.CurrentDirectory = Directory.CreateTempSubdirectory().FullName;
                 Directory.CreateDirectory(pluginFolder);
                 File.Copy(Path.Combine(AppContext.BaseDirectory, "ThunderIrc.TestPlugin.dll"), Path.Combine(pluginFolder, "ThunderIrc.TestPlugin.dll"));
+                // Beside it a DLL whose dependencies (WPF) cannot be loaded here: it is skipped.
+                var client = AppContext.BaseDirectory.Replace(Path.Combine("tests", "ThunderIrc.Tests"), Path.Combine("003_ThunderIrcClient", "src")).Replace("net10.0", "net10.0-windows");
+                File.Copy(Path.Combine(client, "Thunder.IrcClient.dll"), Path.Combine(pluginFolder, "Thunder.IrcClient.dll"));
             }
             Parser = new ParserManager(Client) { ShowJoinPart = showJoinPart };
             Formatter = new FormatManager(Client);
