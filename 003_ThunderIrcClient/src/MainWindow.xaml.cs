@@ -265,7 +265,7 @@ namespace Thunder.IrcClient
 		}
 
 		/// <summary>
-		/// Connects to the server, logs in and listens until disconnected or cancelled.
+		/// Connects to the server, logs in, joins the channel if one is given and listens until disconnected or cancelled.
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="System.ComponentModel.DoWorkEventArgs"/> instance containing the event data.</param>
@@ -291,6 +291,9 @@ namespace Thunder.IrcClient
 			}
 
 			this.client.Login(new[] { Properties.Settings.Default.Nick }, Properties.Settings.Default.RealName);
+
+			if (!string.IsNullOrEmpty(info.Channel))
+				this.client.RfcJoin(info.Channel);
 
 			while (this.client.IsConnected && !this.clientWorker.CancellationPending)
 			{
@@ -752,13 +755,11 @@ namespace Thunder.IrcClient
 
 					if (this.InputText.Text.StartsWith("/connect"))
 					{
-						string[] strArr = new string[3];
+						string[] strArr = this.InputText.Text.Split(" ".ToCharArray());
 
 						if (this.ConnectionState == ConnectionState.Connected || this.ConnectionState == ConnectionState.Disconnected)
 						{
 							if (MessageBox.Show(this, "Disconnect?", NonLocalized.DialogCaption, MessageBoxButton.YesNo) == MessageBoxResult.No) return;
-
-							strArr = this.InputText.Text.Split(" ".ToCharArray());
 
 							this.clientWorker.CancelAsync();
 
@@ -890,13 +891,13 @@ namespace Thunder.IrcClient
 			ConnectionInfo info = new ConnectionInfo
 			{
 				Address = Properties.Settings.Default.QuickServer,
-				Port = Properties.Settings.Default.QuickPort
+				Port = Properties.Settings.Default.QuickPort,
+				Channel = "#ThunderTest"
 			};
 
 			this.clientWorker.RunWorkerAsync(info);
 
-			this.currentChannel = "#ThunderTest";
-			this.client.RfcJoin(this.currentChannel);
+			this.currentChannel = info.Channel;
 		}
 
 		/// <summary>
@@ -950,7 +951,7 @@ namespace Thunder.IrcClient
 			else if (string.Compare(fileExtension, ".rtf", true) == 0)
 				format = DataFormats.Rtf;
 
-			using (FileStream fileStream = File.OpenWrite("dump.xaml"))
+			using (FileStream fileStream = File.Create("dump.xaml"))
 			{
 				range.Save(fileStream, format);
 			}
