@@ -149,10 +149,6 @@ namespace Thunder.Irc.Formatter
                 {
                     continue;
                 }
-                catch (FileLoadException)
-                {
-                    continue;
-                }
                 catch (ReflectionTypeLoadException)
                 {
                     // A plug-in whose dependencies cannot be loaded is skipped like any other bad file.

@@ -99,8 +99,6 @@ namespace Thunder.Irc.Parser {
           LoadParsers(assembly, customParsers);
         } catch (BadImageFormatException) {
           continue;
-        } catch (FileLoadException) {
-          continue;
         } catch (ReflectionTypeLoadException) {
           // A plug-in whose dependencies cannot be loaded is skipped like any other bad file.
           continue;
