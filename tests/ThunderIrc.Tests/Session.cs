@@ -35,7 +35,7 @@ namespace ThunderIrc.Tests
                 Directory.CreateDirectory(pluginFolder);
                 File.Copy(Path.Combine(AppContext.BaseDirectory, "ThunderIrc.TestPlugin.dll"), Path.Combine(pluginFolder, "ThunderIrc.TestPlugin.dll"));
                 // Beside it a DLL whose dependencies (WPF) cannot be loaded here: it is skipped.
-                var client = AppContext.BaseDirectory.Replace(Path.Combine("tests", "ThunderIrc.Tests"), Path.Combine("003_ThunderIrcClient", "src")).Replace("net10.0", "net10.0-windows");
+                var client = AppContext.BaseDirectory.Replace(Path.Combine("tests", "ThunderIrc.Tests"), Path.Combine("src", "Thunder.IrcClient")).Replace("net10.0", "net10.0-windows");
                 File.Copy(Path.Combine(client, "Thunder.IrcClient.dll"), Path.Combine(pluginFolder, "Thunder.IrcClient.dll"));
             }
             Parser = new ParserManager(Client) { ShowJoinPart = showJoinPart };
