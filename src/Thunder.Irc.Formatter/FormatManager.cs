@@ -132,18 +132,15 @@ namespace Thunder.Irc.Formatter
             {
                 return;
             }
-            var curr = Environment.CurrentDirectory;
-            var path = Path.Combine(curr, "Formatters");
+            var path = Path.Combine(Environment.CurrentDirectory, "Formatters");
             // Only the top folder is searched, not subfolders.
             var files = Directory.GetFiles(path, "*.dll");
 
             foreach (var file in files)
             {
-                Assembly assembly;
                 try
                 {
-                    assembly = Assembly.LoadFile(file);
-                    LoadFormatters(assembly, customFormatters);
+                    LoadFormatters(Assembly.LoadFile(file), customFormatters);
                 }
                 catch (BadImageFormatException)
                 {
@@ -172,7 +169,7 @@ namespace Thunder.Irc.Formatter
         /// Every type deriving from MessageFormatter is created through its parameterless
         /// constructor and filed under the kind it reports.
         /// </summary>
-        private void LoadFormatters(Assembly assembly, IDictionary<ReceiveType, List<IMessageFormatter>> parsers)
+        private void LoadFormatters(Assembly assembly, IDictionary<ReceiveType, List<IMessageFormatter>> formatters)
         {
             var types = assembly.GetTypes();
 
@@ -180,18 +177,18 @@ namespace Thunder.Irc.Formatter
             {
                 if (type.IsSubclassOf(typeof(MessageFormatter)))
                 {
-                    var message = Activator.CreateInstance(type) as IMessageFormatter;
-                    if (message != null)
+                    var formatter = Activator.CreateInstance(type) as IMessageFormatter;
+                    if (formatter != null)
                     {
                         // Initialize runs before MessageType is read, so a formatter may set up
                         // state its kind depends on.
-                        message.Initialize(this);
+                        formatter.Initialize(this);
 
-                        if (!parsers.ContainsKey(message.MessageType))
+                        if (!formatters.ContainsKey(formatter.MessageType))
                         {
-                            parsers.Add(message.MessageType, new List<IMessageFormatter>());
+                            formatters.Add(formatter.MessageType, new List<IMessageFormatter>());
                         }
-                        parsers[message.MessageType].Add(message);
+                        formatters[formatter.MessageType].Add(formatter);
                     }
                 }
             }
@@ -210,11 +207,11 @@ namespace Thunder.Irc.Formatter
             {
                 if (type.IsSubclassOf(typeof(GenericFormatter)))
                 {
-                    var message = Activator.CreateInstance(type) as IGenericFormatter;
-                    if (message != null)
+                    var formatter = Activator.CreateInstance(type) as IGenericFormatter;
+                    if (formatter != null)
                     {
-                        message.Initialize(this);
-                        genericFormatters.Add(message);
+                        formatter.Initialize(this);
+                        genericFormatters.Add(formatter);
                     }
                 }
             }

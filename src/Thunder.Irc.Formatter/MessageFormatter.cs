@@ -12,7 +12,7 @@ namespace Thunder.Irc.Formatter
     /// </summary>
     public abstract class MessageFormatter : IMessageFormatter
     {
-        #region IRCMessageFormatter Members
+        #region IMessageFormatter Members
 
         #region MessageType
 

@@ -46,11 +46,10 @@ namespace Thunder.Irc.Formatter.Default
         {
             // Drops the first seven characters of the escaped text. A message shorter than seven
             // characters makes Remove throw.
-            var str = args.Message.Remove(0, 7);
+            var action = args.Message.Remove(0, 7);
             // The nick is escaped separately, because only the message body was escaped before
             // formatting.
-            str = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#FFB200FF\">{0} {1}</Span>", SecurityElement.Escape(args.MessageData.Nick), str);
-            args.Message = str;
+            args.Message = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#FFB200FF\">{0} {1}</Span>", SecurityElement.Escape(args.MessageData.Nick), action);
         }
 
         #endregion

@@ -34,10 +34,8 @@ namespace Thunder.Irc.Formatter.Default
 
         protected override void FormatCore(CancelMessageFormattingEventArgs args)
         {
-            var message = args.Message;
             // The text was escaped earlier, so only the wrapping Span is markup.
-            message = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#ff888888\">{0}</Span>", message);
-            args.Message = message;
+            args.Message = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#ff888888\">{0}</Span>", args.Message);
         }
 
         #endregion

@@ -34,10 +34,8 @@ namespace Thunder.Irc.Formatter.Default
 
         protected override void FormatCore(CancelMessageFormattingEventArgs args)
         {
-            var message = args.Message;
             // The text was escaped before this, so wrapping it in a Span cannot break the markup.
-            message = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#FFFF0000\">{0}</Span>", message);
-            args.Message = message;
+            args.Message = string.Format(CultureInfo.InvariantCulture, "<Span Foreground=\"#FFFF0000\">{0}</Span>", args.Message);
         }
 
         #endregion
