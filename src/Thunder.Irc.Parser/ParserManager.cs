@@ -93,10 +93,8 @@ namespace Thunder.Irc.Parser {
       var targetDir = Path.Combine(Environment.CurrentDirectory, "Parsers");
       var files = Directory.GetFiles(targetDir, "*.dll");
       foreach (var file in files) {
-        Assembly assembly;
         try {
-          assembly = Assembly.LoadFile(file);
-          LoadParsers(assembly, customParsers);
+          LoadParsers(Assembly.LoadFile(file), customParsers);
         } catch (BadImageFormatException) {
           continue;
         } catch (ReflectionTypeLoadException) {

@@ -5,8 +5,8 @@ namespace Thunder.Irc.Parser.Default {
   internal class MessageParserCtcpRequest : MessageParser {
     public override ReceiveType MessageType { get { return ReceiveType.CtcpRequest; } }
     protected override void ParseCore(CancelMessageProcessingEventArgs args) {
-      var data = args.MessageData.Message.Trim((char)1).ToLowerInvariant();
-      switch (data) {
+      var request = args.MessageData.Message.Trim((char)1).ToLowerInvariant();
+      switch (request) {
         case "version":
           Manager.WriteStatus(string.Format(CultureInfo.CurrentCulture, Localized.CtcpReceived, "Version"), ReceiveType.CtcpRequest);
           // CtcpVersion is set before the explicit reply so the client's own version value matches
