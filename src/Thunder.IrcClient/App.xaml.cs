@@ -13,7 +13,7 @@ namespace Thunder.IrcClient
 		/// <summary>
 		/// Closes the splash screen; the main window calls it once it has loaded.
 		/// </summary>
-		public void CloseSpashScreen()
+		public void CloseSplashScreen()
 		{
 			this.splashScreen.Close(TimeSpan.Zero);
 		}

@@ -254,7 +254,7 @@ namespace Thunder.IrcClient
 		}
 
 		/// <summary>
-		/// Client_s the raw message.
+		/// Hands a received message on to the worker.
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="IrcEventArgs"/> instance containing the event data.</param>
@@ -393,7 +393,7 @@ namespace Thunder.IrcClient
 			if (app == null)
 				throw new InvalidOperationException("Application must be of type App");
 
-			app.CloseSpashScreen();
+			app.CloseSplashScreen();
 		}
 
 		private void ParserManager_ChannelAdded(string channel)
@@ -634,7 +634,7 @@ namespace Thunder.IrcClient
 		}
 
 		/// <summary>
-		/// Ons the document focus change.
+		/// Follows the active document: the current channel and its members.
 		/// </summary>
 		/// <param name="sender">The sender.</param>
 		/// <param name="e">The <see cref="System.ComponentModel.PropertyChangedEventArgs"/> instance containing the event data.</param>
@@ -755,7 +755,7 @@ namespace Thunder.IrcClient
 
 					if (this.InputText.Text.StartsWith("/connect"))
 					{
-						string[] strArr = this.InputText.Text.Split(" ".ToCharArray());
+						string[] arguments = this.InputText.Text.Split(" ".ToCharArray());
 
 						if (this.ConnectionState == ConnectionState.Connected || this.ConnectionState == ConnectionState.Disconnected)
 						{
@@ -768,8 +768,8 @@ namespace Thunder.IrcClient
 
 						ConnectionInfo serverInfo = new ConnectionInfo
 						                            	{
-						                            		Address = strArr[1],
-						                            		Port = int.Parse(strArr[2])
+						                            		Address = arguments[1],
+						                            		Port = int.Parse(arguments[2])
 						                            	};
 
 						if (this.clientWorker.IsBusy)
@@ -872,7 +872,7 @@ namespace Thunder.IrcClient
 		}
 
 		/// <summary>
-		/// Quicks the connect_ can execute.
+		/// Enables Quick Connect while disconnected.
 		/// </summary>
 		/// <param name="sender">The sender.</param>
 		/// <param name="e">The <see cref="System.Windows.Input.CanExecuteRoutedEventArgs"/> instance containing the event data.</param>
@@ -882,7 +882,7 @@ namespace Thunder.IrcClient
 		}
 
 		/// <summary>
-		/// Quicks the connect_ executed.
+		/// Connects to the saved server and joins #ThunderTest.
 		/// </summary>
 		/// <param name="sender">The sender.</param>
 		/// <param name="e">The <see cref="System.Windows.Input.ExecutedRoutedEventArgs"/> instance containing the event data.</param>
@@ -1042,25 +1042,25 @@ namespace Thunder.IrcClient
 		/// <returns></returns>
 		private bool ValidateButtonState(ICommand command)
 		{
-			RibbonCommand ribboncommand = command as RibbonCommand;
+			RibbonCommand ribbonCommand = command as RibbonCommand;
 
-			if (ribboncommand == null) return true;
+			if (ribbonCommand == null) return true;
 
-			bool flag = false;
+			bool isEnabled = false;
 
-			switch (ribboncommand.CommandName)
+			switch (ribbonCommand.CommandName)
 			{
 				case "ConnectServer":
 				case "QuickConnect":
-					flag = this.ConnectionState == ConnectionState.Disconnected;
+					isEnabled = this.ConnectionState == ConnectionState.Disconnected;
 					break;
 
 				case "Disconnect":
-					flag = this.ConnectionState == ConnectionState.Connected;
+					isEnabled = this.ConnectionState == ConnectionState.Connected;
 					break;
 			}
 
-			return flag;
+			return isEnabled;
 		}
 	}
 }
